@@ -38,7 +38,7 @@ namespace PictureSizer
             // Only the first argument is passed on, and the caller has already checked that there
             // is at least one.
             m_form.SetFileName(event_args.strArgs[0]);
-            m_form.Close();
+            Application.Run(m_form);
         }
         static private void ParamEventHandlerFunction(object sender, ParamEventArgs event_args) 
     { 
@@ -54,7 +54,7 @@ namespace PictureSizer
                 else
                 {
                     Logger.Write("Main application already exists. Reuse");
-                    object[] args = event_args.strArgs;
+                    object[] args = { event_args.strArgs[0] };
                     // Files from a second launch arrive on the handler's thread, so the call is
                     // marshalled onto the form's UI thread. This needs m_form to have been created
                     // by an earlier first run.

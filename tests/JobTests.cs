@@ -69,21 +69,21 @@ public class JobTests
 	[Fact]
 	public void LaterRunHandsItsFileToTheFirst()
 	{
-		ParamEventArgs later = null;
+		Helper.ShowSetup = false;
+		string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png"), copy = file.Replace(".png", "_1x1.png");
+		using (Bitmap picture = new Bitmap(1, 1))
+			picture.Save(file);
 		SingleInstanceHandler first = new SingleInstanceHandler();
-		first.ParamEvent += delegate (object sender, ParamEventArgs e)
-		{
-			if (e.bNewInstance)
-			{
-				new SingleInstanceHandler().Run(new string[] { "b.png" });
-				for (int i = 0; i < 100 && later == null; i++)
-					Thread.Sleep(50);
-			}
-			else
-				later = e;
-		};
-		first.Run(new string[] { "a.jpg" });
-		Assert.Equal(new string[] { "b.png" }, later.strArgs);
+		first.ParamEvent += (ParamEventHandler)Delegate.CreateDelegate(typeof(ParamEventHandler), typeof(Executor), "ParamEventHandlerFunction");
+		Thread thread = new Thread(() => first.Run(new string[] { file }));
+		thread.Start();
+		SpinWait.SpinUntil(() => File.Exists(copy), 5000);
+		new SingleInstanceHandler().Run(new string[] { copy, file });
+		bool resized = SpinWait.SpinUntil(() => File.Exists(copy.Replace(".png", "_1x1.png")), 5000);
+		Form form = Application.OpenForms[0];
+		form.Invoke(new MethodInvoker(form.Close));
+		thread.Join();
+		Assert.True(resized);
 	}
 
 	[Fact]
