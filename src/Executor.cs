@@ -54,11 +54,10 @@ namespace PictureSizer
                 else
                 {
                     Logger.Write("Main application already exists. Reuse");
-                    object[] args = { event_args.strArgs[0] };
                     // Files from a second launch arrive on the handler's thread, so the call is
                     // marshalled onto the form's UI thread. This needs m_form to have been created
                     // by an earlier first run.
-                    m_form.Invoke(new frMain.SetFileNameDelegate(m_form.SetFileName), args);
+                    m_form.Invoke(new frMain.SetFileNameDelegate(m_form.SetFileName), event_args.strArgs[0]);
                 }
             }
             else
@@ -98,8 +97,7 @@ namespace PictureSizer
                 else
                 {
                     // With no file given, only the settings screen runs.
-                    frSetup setupForm = new frSetup();
-                    Application.Run(setupForm);
+                    Application.Run(new frSetup());
                 }
             }
             else
